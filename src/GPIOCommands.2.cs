@@ -369,7 +369,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         public override void ResponseToString(ref List<List<string>> lines)
         {
             base.ResponseToString(ref lines);
-            lines.Add(new List<string>() { "SLICE Bus voltage (mV): " + GPIOReg });
+            lines.Add(new List<string>() { "GPIO registers: " + string.Join(", ", GPIOReg) });
         }
     }
 }

@@ -90,7 +90,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             if (response.Status == CommandPacket.CommandStatus.Good)
             {
-                response.GetParameter(0, ref _value);
+                response.GetParameter(0, out _value);
             }
             else
             {
@@ -137,7 +137,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
 		{
 			if (response.Status == CommandPacket.CommandStatus.Good)
 			{
-				response.GetParameter(0, ref _value);
+				response.GetParameter(0, out _value);
 			}
 			else
 			{
@@ -251,7 +251,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             if (response.Status == CommandPacket.CommandStatus.Good)
             {
-                response.GetParameter(0, ref _value);
+                response.GetParameter(0, out _value);
             }
             else
             {
@@ -299,8 +299,8 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
             UInt32 seconds = 0, microseconds = 0;
             if (response.Status == CommandPacket.CommandStatus.Good)
             {
-                response.GetParameter(0, ref seconds);
-                response.GetParameter(4, ref microseconds);
+                response.GetParameter(0, out seconds);
+                response.GetParameter(4, out microseconds);
                 // Integer division drops microseconds below a millisecond. For example, 123456 µs
                 // adds 123 ms.
                 _value = _value.AddMilliseconds(microseconds/1000);
@@ -392,7 +392,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             if (response.Status == CommandPacket.CommandStatus.Good)
             {
-                response.GetParameter(0, ref _value);
+                response.GetParameter(0, out _value);
             }
             else
             {
@@ -434,7 +434,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             if (response.Status == CommandPacket.CommandStatus.Good)
             {
-                response.GetParameter(0, ref _value);
+                response.GetParameter(0, out _value);
             }
             else
             {
@@ -476,7 +476,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             if (response.Status == CommandPacket.CommandStatus.Good)
             {
-                response.GetParameter(0, ref _value);
+                response.GetParameter(0, out _value);
             }
             else
             {
@@ -518,7 +518,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             if (response.Status == CommandPacket.CommandStatus.Good)
             {
-                response.GetParameter(0, ref _value);
+                response.GetParameter(0, out _value);
             }
             else
             {
@@ -598,7 +598,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             if (response.Status == CommandPacket.CommandStatus.Good)
             {
-                response.GetParameter(0, ref _value);
+                response.GetParameter(0, out _value);
             }
             else
             {
