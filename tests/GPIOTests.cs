@@ -92,7 +92,7 @@ namespace RALMEDEX.DASLib.Tests
 		public void TieOrUntieTheOMAPLines()
 		{
 			new SetOMAPEventLow(wire) { Value = true }.Execute();
-			new SetOMAPStartLow(wire) { Value = false }.Execute();
+			new SetOMAPStartLow(wire) { Value = true }.Execute();
 			new SetOMAPStatusLow(wire) { Value = true }.Execute();
 			new SetOMAPRecStatExt(wire) { Value = true }.Execute();
 			QueryOMAPEventLow eventLow = new QueryOMAPEventLow(wire);
@@ -103,7 +103,7 @@ namespace RALMEDEX.DASLib.Tests
 			startLow.Execute();
 			statusLow.Execute();
 			recStatExt.Execute();
-			Assert.Equal(new[] { true, false, true, true }, new[] { eventLow.Value, startLow.Value, statusLow.Value, recStatExt.Value });
+			Assert.Equal(new[] { true, true, true, true }, new[] { eventLow.Value, startLow.Value, statusLow.Value, recStatExt.Value });
 		}
 
 		[Fact]
