@@ -38,13 +38,13 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
 			QuerySliceBusInputCurrentOvercurrentCount,
 			SetSliceBusInputCurrentOvercurrentCount,
 			/// <summary>
-			/// The explicit values match the implicit order (23 to 26). Members added before them
+			/// The explicit values continue the implicit order (27 to 30). Members added before them
 			/// would collide with these numbers.
 			/// </summary>
-			QueryBatteryChargeCurrentOvercurrentLimitMA = 23,
-			SetBatteryChargeCurrentOvercurrentLimitMA = 24,
-			QueryBatteryChargeCurrentOvercurrentCount = 25,
-			SetBatteryChargeCurrentOvercurrentCount = 26,
+			QueryBatteryChargeCurrentOvercurrentLimitMA = 27,
+			SetBatteryChargeCurrentOvercurrentLimitMA = 28,
+			QueryBatteryChargeCurrentOvercurrentCount = 29,
+			SetBatteryChargeCurrentOvercurrentCount = 30,
 		}
 
 		protected abstract Commands _Command { get; }

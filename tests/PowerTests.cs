@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using RALMEDEX.DASLib.Command;
 using RALMEDEX.DASLib.Command.SLICEDB;
 using Xunit;
@@ -47,6 +49,13 @@ namespace RALMEDEX.DASLib.Tests
 			high.Execute();
 			Assert.Equal(9000u, low.DefaultLowV1SLICEBusInputVoltageMV);
 			Assert.Equal(32000u, high.DefaultHighV1SLICEBusInputVoltageMV);
+		}
+
+		[Fact]
+		public void CommandBytesAreDistinct()
+		{
+			Type commands = typeof(PowerCommands).GetNestedType("Commands", BindingFlags.NonPublic);
+			Assert.Equal(Enum.GetNames(commands).Length, Enum.GetValues(commands).Cast<object>().Select(Convert.ToInt32).Distinct().Count());
 		}
 	}
 }
