@@ -147,10 +147,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
             // Cleared first so that a non-Normal status leaves 0, not the value from an earlier
             // run. A caller cannot tell a failed read from a true 0 here.
             _val = 0;
-            byte val;
             if (response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out val); _val = val;
+                response.GetParameter(0, out _val);
             }
             // NormalCompletion is returned even when the status is not Normal. Check the response
             // status, not this return value, to learn whether the read worked.
@@ -181,10 +180,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
             // Reset before parsing, so a non-Normal reply reads as 0 and is indistinguishable from
             // a register holding 0.
             _value = 0;
-            byte val;
             if (response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out val); _value = val;
+                response.GetParameter(0, out _value);
             }
             return CommandReceiveAction.NormalCompletion;
         }
@@ -212,10 +210,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
             // Reset before parsing, so a non-Normal reply reads as 0 and is indistinguishable from
             // a register holding 0.
             _value = 0;
-            byte val;
             if (response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out val); _value = val;
+                response.GetParameter(0, out _value);
             }
             return CommandReceiveAction.NormalCompletion;
         }
@@ -392,10 +389,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         protected override CommandReceiveAction WholePackage()
         {
             _value = 0;
-            byte val;
             if (response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out val); _value = val;
+                response.GetParameter(0, out _value);
             }
 
             return CommandReceiveAction.NormalCompletion;
@@ -458,11 +454,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             // Reset so that a non-Normal status reads as false.
             _value = 0;
-            byte val;
             if (response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out val);
-                _value = val;
+                response.GetParameter(0, out _value);
             }
 
             return CommandReceiveAction.NormalCompletion;
@@ -492,11 +486,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         protected override CommandReceiveAction WholePackage()
         {
             _value = 0;
-            byte val;
             if (response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out val);
-                _value = val;
+                response.GetParameter(0, out _value);
             }
 
             return CommandReceiveAction.NormalCompletion;
@@ -526,11 +518,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         protected override CommandReceiveAction WholePackage()
         {
             _value = 0;
-            byte val;
             if (response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out val);
-                _value = val;
+                response.GetParameter(0, out _value);
             }
 
             return CommandReceiveAction.NormalCompletion;
@@ -560,11 +550,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         protected override CommandReceiveAction WholePackage()
         {
             _value = 0;
-            byte val;
             if (response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out val);
-                _value = val;
+                response.GetParameter(0, out _value);
             }
 
             return CommandReceiveAction.NormalCompletion;

@@ -17,11 +17,11 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             // All commands here share the protocol minimum of the GPIO group, so the device must
             // support that group before this command is sent.
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
         public QueryOMAPEventLow(ICommunication sock, int TimeoutMillisec) : base(sock, TimeoutMillisec)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
 
         /// <summary>
@@ -36,9 +36,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
             _value = 0;
             if (response.Status == CommandPacketBase.CommandStatus.SUCCESS)
             {
-                byte t;
-                response.GetParameter(0, out t);
-                _value = t;
+                response.GetParameter(0, out _value);
             }
             return CommandReceiveAction.ACTION_NONE;
         }
@@ -62,11 +60,11 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
 
         public SetOMAPEventLow(ICommunication sock) : base(sock)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
         public SetOMAPEventLow(ICommunication sock, int TimeoutMillisec) : base(sock, TimeoutMillisec)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
 
         /// <summary>
@@ -98,11 +96,11 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
 
         public QueryOMAPStartLow(ICommunication sock) : base(sock)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
         public QueryOMAPStartLow(ICommunication sock, int TimeoutMillisec) : base(sock, TimeoutMillisec)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
 
         /// <summary>
@@ -116,9 +114,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
             _value = 0;
             if (response.Status == CommandPacketBase.CommandStatus.SUCCESS)
             {
-                byte t;
-                response.GetParameter(0, out t);
-                _value = t;
+                response.GetParameter(0, out _value);
             }
             return CommandReceiveAction.ACTION_NONE;
         }
@@ -142,11 +138,11 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
 
         public SetOMAPStartLow(ICommunication sock) : base(sock)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
         public SetOMAPStartLow(ICommunication sock, int TimeoutMillisec) : base(sock, TimeoutMillisec)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
 
         /// <summary>
@@ -177,11 +173,11 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
 
         public QueryOMAPStatusLow(ICommunication sock) : base(sock)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
         public QueryOMAPStatusLow(ICommunication sock, int TimeoutMillisec) : base(sock, TimeoutMillisec)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
 
         /// <summary>
@@ -195,9 +191,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
             _value = 0;
             if (response.Status == CommandPacketBase.CommandStatus.SUCCESS)
             {
-                byte t;
-                response.GetParameter(0, out t);
-                _value = t;
+                response.GetParameter(0, out _value);
             }
             return CommandReceiveAction.ACTION_NONE;
         }
@@ -221,11 +215,11 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
 
         public SetOMAPStatusLow(ICommunication sock) : base(sock)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
         public SetOMAPStatusLow(ICommunication sock, int TimeoutMillisec) : base(sock, TimeoutMillisec)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
 
         /// <summary>
@@ -256,11 +250,11 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
 
         public QueryOMAPRecStatExt(ICommunication sock) : base(sock)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
         public QueryOMAPRecStatExt(ICommunication sock, int TimeoutMillisec) : base(sock, TimeoutMillisec)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
 
         /// <summary>
@@ -274,9 +268,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
             _value = 0;
             if (response.Status == CommandPacketBase.CommandStatus.SUCCESS)
             {
-                byte t;
-                response.GetParameter(0, out t);
-                _value = t;
+                response.GetParameter(0, out _value);
             }
             return CommandReceiveAction.ACTION_NONE;
         }
@@ -300,11 +292,11 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
 
         public SetOMAPRecStatExt(ICommunication sock) : base(sock)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
         public SetOMAPRecStatExt(ICommunication sock, int TimeoutMillisec) : base(sock, TimeoutMillisec)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
 
         /// <summary>
@@ -334,11 +326,11 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
 
         public QueryAllGPIO(ICommunication sock) : base(sock)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
         public QueryAllGPIO(ICommunication sock, int TimeoutMillisec) : base(sock, TimeoutMillisec)
         {
-            MinimumProtocolVersion = (int)sock.GetMinProto(RALMEDEX.DASLib.Communication.ProtocolLimited.Commands.GPIO);
+            MinimumProtocolVersion = sock.GetMinProto(ProtocolLimited.Commands.GPIO);
         }
 
         /// <summary>
@@ -353,14 +345,11 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
             _val = new uint[7];
             if (response.Status == CommandPacketBase.CommandStatus.SUCCESS)
             {
-                uint t;
                 // Word i sits at byte offset i * 4, so the last word is at offset 24 and the reply
                 // must hold at least 28 parameter bytes.
                 for (byte i = 0; i < _val.Length; ++i)
                 {
-                    // The offset fits a byte because the largest value, 24, is far below 256.
-                    response.GetParameter((byte)(i * 4), out t);
-                    _val[i] = t;
+                    response.GetParameter(i * 4, out _val[i]);
                 }
             }
             return CommandReceiveAction.ACTION_NONE;

@@ -27,10 +27,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
             // Cleared first so that a non-Normal status yields 0 and never a stale reading. A 0
             // therefore cannot be told apart from a failed query.
             _val = 0;
-            uint rt;
             if (this.response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out rt); _val = rt;
+                response.GetParameter(0, out _val);
             }
             // NormalCompletion is returned whatever the status, so callers must inspect the
             // response status to detect failure.
@@ -65,10 +64,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             // Reset so that a non-Normal reply reads as 0 mV.
             _val = 0;
-            uint rt;
             if (this.response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out rt); _val = rt;
+                response.GetParameter(0, out _val);
             }
             return CommandReceiveAction.NormalCompletion;
         }
@@ -95,10 +93,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             // Reset so that a non-Normal reply reads as 0 mA, the same as no charge current.
             _val = 0;
-            uint rt;
             if (this.response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out rt); _val = rt;
+                response.GetParameter(0, out _val);
             }
             return CommandReceiveAction.NormalCompletion;
         }
@@ -125,10 +122,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             // Reset so that a non-Normal reply reads as 0 mA.
             _val = 0;
-            uint rt;
             if (this.response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out rt); _val = rt;
+                response.GetParameter(0, out _val);
             }
             return CommandReceiveAction.NormalCompletion;
         }
@@ -155,10 +151,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             // Reset so that a non-Normal reply reads as 0 mV.
             _val = 0;
-            uint rt;
             if (this.response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out rt); _val = rt;
+                response.GetParameter(0, out _val);
             }
             return CommandReceiveAction.NormalCompletion;
         }
@@ -215,10 +210,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             // Reset so that a non-Normal reply reads as 0 mV.
             _val = 0;
-            uint rt;
             if (this.response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out rt); _val = rt;
+                response.GetParameter(0, out _val);
             }
             return CommandReceiveAction.NormalCompletion;
         }
@@ -276,10 +270,9 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
         {
             // Reset so that a non-Normal reply reads as 0 mV.
             _val = 0;
-            uint rt;
             if (this.response.Status == CommandPacket.CommandStatus.Normal)
             {
-                response.GetParameter(0, out rt); _val = rt;
+                response.GetParameter(0, out _val);
             }
             return CommandReceiveAction.NormalCompletion;
         }
