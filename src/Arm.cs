@@ -87,7 +87,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
 		public override void CommandToString(ref System.Collections.Generic.List<System.Collections.Generic.List<string>> list)
 		{
 			base.CommandToString(ref list);
-			list.Add(new System.Collections.Generic.List<string> { string.Format("Arm") });
+			list.Add(new System.Collections.Generic.List<string> { "Arm" });
 		}
 	}
 
@@ -113,7 +113,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
 		public override void CommandToString(ref System.Collections.Generic.List<System.Collections.Generic.List<string>> list)
 		{
 			base.CommandToString(ref list);
-			list.Add(new System.Collections.Generic.List<string> { string.Format("Disarm") });
+			list.Add(new System.Collections.Generic.List<string> { "Disarm" });
 		}
 	}
 
@@ -141,7 +141,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
 		public override void CommandToString(ref System.Collections.Generic.List<System.Collections.Generic.List<string>> list)
 		{
 			base.CommandToString(ref list);
-			list.Add(new System.Collections.Generic.List<string> { string.Format("EnableFaultChecking") });
+			list.Add(new System.Collections.Generic.List<string> { "EnableFaultChecking" });
 		}
 	}
 
@@ -167,7 +167,7 @@ namespace RALMEDEX.DASLib.Command.SLICEDB
 		public override void CommandToString(ref System.Collections.Generic.List<System.Collections.Generic.List<string>> list)
 		{
 			base.CommandToString(ref list);
-			list.Add(new System.Collections.Generic.List<string> { string.Format("DisableFaultChecking") });
+			list.Add(new System.Collections.Generic.List<string> { "DisableFaultChecking" });
 		}
 	}
 
